@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Keeps the view width of a 16:9 design on narrower screens by widening the camera vertically.
+/// </summary>
+public class AspectRatio : MonoBehaviour {
+
+    void Awake() {
+
+        float ratio = (float)Screen.width / (float)Screen.height;
+        // Values below 1 mean narrower than the reference. For example, a 4:3 screen gives
+        // 1.333/1.778 ≈ 0.75, and the size is divided by it.
+        float aspectratio = ratio / 1.778027f; 
+        Camera cam = GetComponent<Camera>();
+
+        if (cam.orthographic)
+        {
+            if (aspectratio < 1.0f)
+            {
+                cam.orthographicSize = cam.orthographicSize / aspectratio;
+            }
+            
+        }
+        else
+        {
+            if (aspectratio < 1.0f)
+            {
+                cam.fieldOfView = cam.fieldOfView / aspectratio;
+                // Stored so world selection can restore this zoom. It is only written for narrower
+                // screens.
+                States.worldSelectZoom = cam.fieldOfView;
+            }
+
+        }
+    }
+        
+    // Update is called once per frame
+    void Update () {
+	
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+
+public class RefillHints : MonoBehaviour {
+
+    public GameObject hintRefillUI;
+    // Use this for initialization
+    void Start() {
+
+    }
+
+    // Update is called once per frame
+    void Update() {
+        // Pressing H or a new day reaches this check, which does nothing yet.
+        if (Input.GetKey(KeyCode.H) || States.newDay) {
+            if (States.hints < 3) {
+            }
+        }
+
+    }
+
+    /// <summary>
+    /// PopupUI follows whether the refill panel is visible.
+    /// </summary>
+    public void showHintRefillUI(bool Boolean) {
+        States.PopupUI = Boolean;
+        hintRefillUI.SetActive(Boolean);
+    }
+
+
+}
