@@ -612,7 +612,7 @@ public class Movement : MonoBehaviour
 
                     // Bounce sound only when the landing cell is a regular or cracked tile; plays
                     // once per roll, near the end.
-                    if (levelController.getObjectTypeAtPos((int)moveEndPos2.x, (int)moveEndPos2.y) == Level.Tile.Regular || levelController.getObjectTypeAtPos((int)moveEndPos2.x, (int)moveEndPos2.y) == Level.Tile.Crack)
+                    if (levelController.getObjectTypeAtPos((int)moveEndPos2.x, (int)moveEndPos2.y) == Level.Tile.Empty || levelController.getObjectTypeAtPos((int)moveEndPos2.x, (int)moveEndPos2.y) == Level.Tile.Crack)
                     {
                         if (!bouncePlayed)
                         {
