@@ -72,6 +72,14 @@ public static class LevelScene
         }
         Helpers helpers = brain.AddComponent<Helpers>();
 
+        BallCollsionSound collision = global::Build.Add<BallCollsionSound>("Collision sound");
+        collision.gameObject.AddComponent<AudioSource>();
+        collision.ADSR = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.05f, 1), new Keyframe(1, 0));
+        collision.Frequence = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.8f));
+        collision.amplitudeMax = 10;
+        collision.frequencyMax = 180;
+        collision.duration = 0.3f;
+
         GameObject ball = null;
         Movement movement = null;
         for (int r = 0; r < layout.rows.Length; r++)
@@ -80,7 +88,7 @@ public static class LevelScene
             for (int x = 0; x < layout.rows[r].Length; x++)
             {
                 char c = layout.rows[r][x];
-                if (c == '#') Wall(x, y, level);
+                if (c == '#') Wall(x, y, collision);
                 else if (c == 'o') { ball = Ball(x, y, level); movement = ball.GetComponent<Movement>(); }
                 else if (c == 'G') Goal(x, y, index);
                 else if (c == '-' || c == '|' || c == 'U') Barrel(x, y, c, level);
@@ -97,12 +105,14 @@ public static class LevelScene
         Menu(ball, movement, brain);
     }
 
-    static void Wall(int x, int y, Level level)
+    static void Wall(int x, int y, BallCollsionSound collision)
     {
         GameObject wall = global::Build.Mesh("Wall", null, x, y);
         wall.tag = "Wall";
         global::Build.Trigger(wall);
-        wall.AddComponent<BlockFall>().wallCurve = global::Build.Ramp(1);
+        BlockFall fall = wall.AddComponent<BlockFall>();
+        fall.wallCurve = global::Build.Ramp(1);
+        fall.collisionSoundController = collision;
         wall.AddComponent<Impact>();
     }
 

@@ -74,7 +74,7 @@ public static class Scenes
         AmbientMixer ambient = Build.Add<AmbientMixer>("Ambient");
         ambient.strings = new AudioSource[4];
         for (int i = 0; i < 4; i++) ambient.strings[i] = Build.Source("String " + (i + 1), ambient.transform);
-        ambient.pitchLevels = new List<float> { 1f, 0.9f, 1.1f, 0.8f, 1.2f, 1f, 1f, 1f };
+        ambient.pitchLevels = new List<float> { 1f, 0.8f, 1.2f, 0.9f, 1.1f, 1f, 1f, 1f };
 
         GameObject canvas = Build.Ui("Canvas", null);
         GameObject titleUI = Build.Ui("Title", canvas.transform, false);

@@ -25,6 +25,8 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         float remaining;
+        internal float[] output = new float[0];
+        internal int outputChannels = 1;
 
         public bool isPlaying { get { return remaining > 0 && enabled && gameObject.activeInHierarchy; } }
 
@@ -36,6 +38,16 @@ namespace UnityEngine
         }
 
         public void Stop() { remaining = 0; }
+
+        // The samples of one channel of the last buffer the source's filters wrote.
+        public void GetOutputData(float[] samples, int channel)
+        {
+            for (int i = 0; i < samples.Length; i++)
+            {
+                int at = i * outputChannels + channel;
+                samples[i] = at < output.Length ? output[at] : 0;
+            }
+        }
 
         internal void Advance(float deltaTime) { remaining -= deltaTime; }
     }

@@ -97,6 +97,8 @@ namespace UnityEngine
                         {
                             if (other is MonoBehaviour mb && !mb.destroyed) Send(mb, "OnAudioFilterRead", data, channels);
                         }
+                        source.output = data;
+                        source.outputChannels = channels;
                     }
                 }
             }
