@@ -209,7 +209,10 @@ namespace UnityEngine
 
         static void Step(RunningCoroutine c)
         {
-            if (!c.routine.MoveNext()) { coroutines.Remove(c); return; }
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Console.Error.WriteLine(e); more = false; }
+            if (!more) { coroutines.Remove(c); return; }
             if (c.routine.Current is WaitForSeconds wait) c.resumeAt = Time.time + wait.seconds;
         }
 
@@ -279,6 +282,7 @@ namespace UnityEngine
                 messages[(type, message)] = method;
             }
             if (method == null) return;
+            // An exception ends only this message and is logged, as in the engine.
             try
             {
                 object result = method.Invoke(mb, args);
@@ -286,7 +290,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                Console.Error.WriteLine(e.InnerException);
             }
         }
     }
@@ -371,7 +375,10 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= Engine.scenes.Count)
-                throw new ArgumentException("Scene with build index " + sceneBuildIndex + " is not in the build");
+            {
+                Console.Error.WriteLine("Scene with build index " + sceneBuildIndex + " couldn't be loaded: it is not in the build");
+                return null;
+            }
             Engine.pendingLoad = new AsyncOperation { sceneBuildIndex = sceneBuildIndex };
             return Engine.pendingLoad;
         }
