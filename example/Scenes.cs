@@ -52,8 +52,8 @@ public static class Scenes
     }
 
     // Per-world colours of the worlds that can open.
-    public static List<Color> WorldColors() { return Build.Colors(0x4FA3D9, 0xE2A33B, 0x7DBA4A); }
-    public static List<Color> WorldLightColors() { return Build.Colors(0x8CCBF2, 0xF2CB85, 0xB3DD8C); }
+    public static List<Color> WorldColors() { return Build.Colors(0x4FA3D9, 0xE2A33B, 0x7DBA4A, 0xB05FD0); }
+    public static List<Color> WorldLightColors() { return Build.Colors(0x8CCBF2, 0xF2CB85, 0xB3DD8C, 0xD9A6EC); }
     public static List<Color> WorldDarkColors() { return Build.Colors(0x2C6E99, 0x9C6A1C, 0x4E7F25); }
     public static List<Color> WorldHighlightColors() { return Build.Colors(0xFFFFFF, 0xFFF4D6, 0xEFFFE0); }
 

@@ -11,9 +11,11 @@ public class RefillHints : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        // Pressing H or a new day reaches this check, which does nothing yet.
+        // Pressing H or a new day refills fewer than three hints to the default and saves them.
         if (Input.GetKey(KeyCode.H) || States.newDay) {
             if (States.hints < 3) {
+                States.hints = States.hintAmountDefault;
+                PlayerPrefs.SetInt("Hints", States.hints);
             }
         }
 

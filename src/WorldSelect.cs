@@ -1121,7 +1121,7 @@ public class WorldSelect : MonoBehaviour
             }
         }
 
-        if (newWorldsAvailable != States.worldsAvailable)
+        if (newWorldsAvailable > States.worldsAvailable)
         {
             States.worldsAvailable = newWorldsAvailable;
             PlayerPrefs.SetInt("WorldProgress", States.worldsAvailable);
