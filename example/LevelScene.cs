@@ -27,8 +27,8 @@ public static class LevelScene
         First,
         new Layout
         {
-            rows = new[] { "..w", "", "", "..o...-.D.wG#", "", "", "", "" },
-            oneStarMoves = 5, twoStarMoves = 3,
+            rows = new[] { "..w", "", "............#", "..o...-.D.wG#", "", "", "", "" },
+            oneStarMoves = 5, twoStarMoves = 4,
             hints = new[] { new[] { 5, 4 }, new[] { 11, 4 } },
         },
         new Layout
