@@ -151,7 +151,7 @@ public static class LevelScene
         goal.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         global::Build.Trigger(goal);
         goal.AddComponent<AudioSource>();
-        global::Build.Particles(goal, 1, false);
+        global::Build.Particles(goal, 1, false).startLifetime = 2;
         Goal script = goal.AddComponent<Goal>();
         script.winSounds = new[] { global::Build.Clip("Win 3 stars", 1), global::Build.Clip("Win 2 stars", 1), global::Build.Clip("Win 1 star", 1) };
 

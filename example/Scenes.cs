@@ -263,7 +263,9 @@ public static class Scenes
         button.AddComponent<Image>();
         button.AddComponent<Shadow>();
         button.AddComponent<Outline>();
-        button.AddComponent<Button>().onClick.AddListener(() => ls.gotoLevel(button));
+        Button click = button.AddComponent<Button>();
+        click.onClick.AddListener(() => ls.gotoLevel(button));
+        click.enabled = false;
         levelButtonPressed pressed = button.AddComponent<levelButtonPressed>();
         pressed.levelNumber = number;
         pressed.buttonDown = Build.Clip("Click", 0.1f);

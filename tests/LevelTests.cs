@@ -158,6 +158,7 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector2(5, 4), BallCell());
         Assert.Equal(new Vector2(10, 4), (Vector2)At("Barrel"));
         Press(KeyCode.RightArrow);
+        Run(0.5f);
         Assert.True(States.won);
         Run(1);
 
@@ -176,6 +177,7 @@ public class LevelTests : GameTest
         Assert.Equal(new Vector2(12, 14), (Vector2)barrels[0].transform.position);
         Assert.Equal(new Vector2(17, 14), (Vector2)barrels[1].transform.position);
         Press(KeyCode.DownArrow);
+        Run(0.5f);
         Assert.True(States.won);
     }
 
@@ -216,6 +218,7 @@ public class LevelTests : GameTest
         Press(KeyCode.RightArrow);
         Assert.True(Shown("Diamond"));
         Press(KeyCode.RightArrow);
+        Run(0.5f);
         Assert.False(Shown("Diamond"));
         Assert.True(States.won);
         Assert.True(PlayerPrefsX.GetBoolArray("levelAllDiamonds")[1]);
