@@ -269,7 +269,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public bool Play() { isPlaying = true; return true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

@@ -61,8 +61,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject() : this("GameObject") { }
-
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
@@ -193,8 +191,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
         public Vector3 lossyScale { get { return parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale); } }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point)
         {
