@@ -263,7 +263,7 @@ namespace UnityEngine
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
     }
 
-    // Plays until stopped; the host fires its events.
+    // Counts as playing once played; the host fires its events.
     public class Animation : Behaviour
     {
         public bool isPlaying { get; private set; }
