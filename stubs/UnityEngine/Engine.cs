@@ -93,10 +93,7 @@ namespace UnityEngine
                         source.Advance(deltaTime);
                         int channels = 2;
                         float[] data = new float[Math.Max(1, (int)Math.Round(AudioSettings.outputSampleRate * deltaTime)) * channels];
-                        foreach (Component other in go.components.ToArray())
-                        {
-                            if (other is MonoBehaviour mb && !mb.destroyed) Send(mb, "OnAudioFilterRead", data, channels);
-                        }
+                        SendToObject(go, "OnAudioFilterRead", data, channels);
                         source.output = data;
                         source.outputChannels = channels;
                     }
@@ -111,6 +108,7 @@ namespace UnityEngine
 
             foreach (Object obj in toDestroy.ToArray()) Remove(obj);
             toDestroy.Clear();
+            behaviours.RemoveAll(b => b.destroyed);
 
             if (pendingLoad != null) Load();
         }
@@ -168,7 +166,6 @@ namespace UnityEngine
             {
                 obj.destroyed = true;
             }
-            behaviours.RemoveAll(b => b.destroyed);
         }
 
         static void Load()
@@ -179,6 +176,7 @@ namespace UnityEngine
             {
                 if (go.transform.parent == null && !go.keptOnLoad) Remove(go);
             }
+            behaviours.RemoveAll(b => b.destroyed);
             coroutines.RemoveAll(c => c.owner.destroyed);
             activeScene = op.sceneBuildIndex;
             building = true;
@@ -256,13 +254,16 @@ namespace UnityEngine
 
         static void Trigger(string message, Collider a, Collider b)
         {
-            foreach (Component c in a.gameObject.components.ToArray())
+            SendToObject(a.gameObject, message, b);
+            SendToObject(b.gameObject, message, a);
+        }
+
+        // To every script on the object, enabled or not, as the engine sends these messages.
+        static void SendToObject(GameObject go, string message, params object[] args)
+        {
+            foreach (Component c in go.components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.destroyed) Send(mb, message, b);
-            }
-            foreach (Component c in b.gameObject.components.ToArray())
-            {
-                if (c is MonoBehaviour mb && !mb.destroyed) Send(mb, message, a);
+                if (c is MonoBehaviour mb && !mb.destroyed) Send(mb, message, args);
             }
         }
 
