@@ -52,6 +52,10 @@ public abstract class GameTest
 
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
+    protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+    protected static string TextOf(string name) { return Find<UnityEngine.UI.Text>(name).text; }
+
     // From the title to the world select, as a player gets there.
     protected static void ToWorldSelect()
     {

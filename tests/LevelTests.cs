@@ -27,10 +27,6 @@ public class LevelTests : GameTest
         Run(3);
     }
 
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
-
-    static string Text(string name) { return Find<Text>(name).text; }
-
     static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
 
     // What the game prints (analytics, ads) while the action runs.
@@ -95,7 +91,7 @@ public class LevelTests : GameTest
         Touch(TouchPhase.Ended, 200, 100);
         Run(1.5f);
         Assert.Equal(new Vector2(9, 2), BallCell());
-        Assert.Equal("1", Text("Move counter"));
+        Assert.Equal("1", TextOf("Move counter"));
 
         // Held and dragged up: the line shows up to the wall at (9, 9), and the release rolls.
         Touch(TouchPhase.Began, 100, 100);
@@ -115,7 +111,7 @@ public class LevelTests : GameTest
         Run(1);
         Press(KeyCode.UpArrow);
         Assert.Equal(new Vector2(9, 8), BallCell());
-        Assert.Equal("2", Text("Move counter"));
+        Assert.Equal("2", TextOf("Move counter"));
     }
 
     [Fact]
@@ -125,8 +121,8 @@ public class LevelTests : GameTest
         ToLevel(1);
         Assert.False(Shown("Choose mode"));
         Press(KeyCode.RightArrow);
-        Assert.Equal("1", Text("Move counter"));
-        Assert.Equal("1", Text("Roll count"));
+        Assert.Equal("1", TextOf("Move counter"));
+        Assert.Equal("1", TextOf("Roll count"));
 
         Reopen(3);
         Assert.True(Shown("Choose mode"));
@@ -135,18 +131,18 @@ public class LevelTests : GameTest
         Click("Moves mode");
         Run(0.5f);
         Assert.False(Shown("Choose mode"));
-        Assert.Equal("2", Text("Move counter"));
+        Assert.Equal("2", TextOf("Move counter"));
         Press(KeyCode.RightArrow);
-        Assert.Equal("1", Text("Move counter"));
+        Assert.Equal("1", TextOf("Move counter"));
         Press(KeyCode.DownArrow);
-        Assert.Equal("0", Text("Move counter"));
-        Assert.Equal("2", Text("Roll count"));
+        Assert.Equal("0", TextOf("Move counter"));
+        Assert.Equal("2", TextOf("Roll count"));
         Assert.Equal(new Vector2(8, 1), BallCell());
         Press(KeyCode.UpArrow);
         Assert.True(States.amountOfResetsOnLevel > 0);
         Run(2);
         Assert.Equal(new Vector2(2, 6), BallCell());
-        Assert.Equal("2", Text("Move counter"));
+        Assert.Equal("2", TextOf("Move counter"));
     }
 
     [Fact]
@@ -246,14 +242,14 @@ public class LevelTests : GameTest
     public void HintsShowOneByOneAreSavedAndRunOut()
     {
         ToLevel(1);
-        Assert.Equal("3", Text("Hint count"));
+        Assert.Equal("3", TextOf("Hint count"));
         States.isPremium = true;
         Assert.DoesNotContain("Advertisement", Log(() => Click("Help")));
         States.isPremium = false;
         Run(0.1f);
         Assert.True(Shown("Hint 1"));
         Assert.False(Shown("Hint 2"));
-        Assert.Equal("2", Text("Hint count"));
+        Assert.Equal("2", TextOf("Hint count"));
         Assert.Contains("Advertisement shown", Log(() => Click("Help")));
         Run(0.1f);
         Assert.True(Shown("Hint 2"));
@@ -278,7 +274,7 @@ public class LevelTests : GameTest
     {
         Saved(2);
         ToLevel(1);
-        Assert.Equal("Swipe to move", Text("Helper text"));
+        Assert.Equal("Swipe to move", TextOf("Helper text"));
         Press(KeyCode.RightArrow);
         Assert.False(Shown("Helper text"));
 
@@ -287,7 +283,7 @@ public class LevelTests : GameTest
         Press(KeyCode.RightArrow);
         Input.SetKeys(KeyCode.DownArrow);
         Run(1.2f);
-        Assert.Equal("Press reset when stuck", Text("Helper text"));
+        Assert.Equal("Press reset when stuck", TextOf("Helper text"));
         Color color = Find<Image>("Restart").color;
         Run(0.3f);
         Assert.NotEqual(color, Find<Image>("Restart").color);
@@ -306,7 +302,7 @@ public class LevelTests : GameTest
         Run(3);
         Assert.Equal(1, States.amountOfResetsOnLevel);
         Assert.Equal(new Vector2(2, 2), BallCell());
-        Assert.Equal("0", Text("Move counter"));
+        Assert.Equal("0", TextOf("Move counter"));
         Press(KeyCode.R);
         Run(2);
         Click("Restart");
@@ -337,8 +333,8 @@ public class LevelTests : GameTest
         ToLevel(1);
         Click("Score");
         Run(0.1f);
-        Assert.Equal("LEVEL 1", Text("Level label"));
-        Assert.Equal(new[] { "3", "5", "0" }, new[] { Text("Three star moves"), Text("Two star moves"), Text("Best moves") });
+        Assert.Equal("LEVEL 1", TextOf("Level label"));
+        Assert.Equal(new[] { "3", "5", "0" }, new[] { TextOf("Three star moves"), TextOf("Two star moves"), TextOf("Best moves") });
         Assert.True(Shown("Board close"));
         Click("Score");
         Run(0.1f);
@@ -354,7 +350,7 @@ public class LevelTests : GameTest
         Assert.Contains("Analytics event levelCompleted: level=Level 1-1, moveCount=3, hintsUsed=0", log);
         Assert.DoesNotContain("beyondMoves", log);
         Run(0.5f);
-        Assert.Equal("3", Text("Moves"));
+        Assert.Equal("3", TextOf("Moves"));
         Assert.True(Shown("Stars gold 1"));
         Assert.False(Shown("Stars gold 2"));
         Run(1.5f);
@@ -380,7 +376,7 @@ public class LevelTests : GameTest
         Click("Level 1");
         Run(3);
         Assert.True(Shown("Score board"));
-        Assert.Equal("3", Text("Best moves"));
+        Assert.Equal("3", TextOf("Best moves"));
         Assert.True(Shown("Score stars gold 3"));
         Click("Play");
         Run(3);
@@ -392,7 +388,7 @@ public class LevelTests : GameTest
         Reopen("I");
         Click("Score");
         Run(0.1f);
-        Assert.Equal("LEVEL I", Text("Level label"));
+        Assert.Equal("LEVEL I", TextOf("Level label"));
         Click("Score");
         Run(0.1f);
         Press(KeyCode.RightArrow);

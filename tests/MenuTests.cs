@@ -8,10 +8,6 @@ using Xunit;
 // the example's scenes.
 public class MenuTests : GameTest
 {
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
-
-    static string TextOf(string name) { return Find<Text>(name).text; }
-
     static Vector3 ScreenPoint(string name) { return Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position); }
 
     static void ClickAt(string name)
