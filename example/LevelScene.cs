@@ -171,7 +171,8 @@ public static class LevelScene
         barrel.tag = "Barrel";
         barrel.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
         barrel.transform.eulerAngles = kind == 'U' ? new Vector3(90, 0, 0) : new Vector3(0, 0, kind == '|' ? 90 : 0);
-        global::Build.Trigger(barrel);
+        // Low enough that a barrel sunk in a water hole lies below the ball.
+        global::Build.Trigger(barrel).size = new Vector3(1, 1, 0.8f);
         barrel.AddComponent<AudioSource>();
         barrel.AddComponent<BarrelFall>().wallCurve = global::Build.Ramp(1);
         basicMovement move = barrel.AddComponent<basicMovement>();

@@ -156,6 +156,8 @@ public class LevelTests : GameTest
         Press(KeyCode.RightArrow);
         Run(0.5f);
         Assert.True(States.won);
+        Assert.Equal(new Vector3(10, 4, 0.75f), At("Barrel"));
+        Assert.Equal(Level.Tile.Block, Find<Level>("MotherBrain").getObjectTypeAtPos(12, 4));
         Run(1);
 
         Click("Menu");

@@ -52,7 +52,7 @@ namespace UnityEngine
         }
     }
 
-    // A box from the transform's position and scale.
+    // A box from the transform's position and scale, times a box collider's size.
     public class Collider : Component
     {
         public bool enabled = true;
@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 s = transform.lossyScale;
+                Vector3 s = Vector3.Scale(transform.lossyScale, this is BoxCollider ? ((BoxCollider)this).size : Vector3.one);
                 return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
             }
         }
@@ -70,6 +70,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
+        public Vector3 size = Vector3.one;
     }
 
     public struct Ray
