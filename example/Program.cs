@@ -11,6 +11,7 @@ public static class Program
     public static void Main()
     {
         States.isMobile = false;
+        PlayerPrefs.Load("PlayerPrefs.txt");
         Scenes.Register();
         SceneManager.LoadScene(0);
         Scenes.Run(0.5f);

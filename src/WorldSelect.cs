@@ -207,9 +207,9 @@ public class WorldSelect : MonoBehaviour
             States.firstSession = false; 
             States.storedDateNumber = PlayerPrefs.GetInt("storedDateNumber");
 
-            // Joins year, month and day with no padding into one number, which is then compared
-            // with the stored one to detect a new day. For example, 2024, 3 and 5 give 202435.
-            int dateNumber = int.Parse(System.DateTime.Now.Year + "" + System.DateTime.Now.Month + "" + System.DateTime.Now.Day);
+            // Year, month and day as one number, which is then compared with the stored one to
+            // detect a new day. For example, 2024, 3 and 5 give 20240305.
+            int dateNumber = System.DateTime.Now.Year * 10000 + System.DateTime.Now.Month * 100 + System.DateTime.Now.Day;
 
             if (dateNumber > States.storedDateNumber)
             {

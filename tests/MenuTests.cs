@@ -91,7 +91,7 @@ public class MenuTests : GameTest
         Assert.Equal(States.worldSelectZoom, Camera.main.fieldOfView);
         Assert.Equal("WORLD 1", TextOf("World name"));
         Assert.True(States.newDay);
-        Assert.True(PlayerPrefs.GetInt("storedDateNumber") > 0);
+        Assert.Equal(int.Parse(System.DateTime.Today.ToString("yyyyMMdd")), PlayerPrefs.GetInt("storedDateNumber"));
 
         Press(KeyCode.RightArrow);
         Assert.Equal(2, States.currentWorldSelected);

@@ -343,16 +343,39 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    // Keeps values in memory for the run.
+    // Keeps values in memory for the run, and in the file the host names with Load: a line a
+    // value, its kind, key and value parted by tabs.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static string file;
+
+        // Reads the values saved in the file, if it is there, and writes them there from now on.
+        public static void Load(string path)
+        {
+            file = path;
+            values.Clear();
+            if (!System.IO.File.Exists(path)) return;
+            foreach (string line in System.IO.File.ReadAllLines(path))
+            {
+                string[] parts = line.Split('\t', 3);
+                values[parts[1]] = parts[0] == "int" ? int.Parse(parts[2]) : parts[2];
+            }
+        }
+
+        static void Save()
+        {
+            if (file == null) return;
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, object> pair in values) lines.Add((pair.Value is int ? "int" : "string") + "\t" + pair.Key + "\t" + pair.Value);
+            System.IO.File.WriteAllLines(file, lines);
+        }
 
         public static int GetInt(string key) { return values.TryGetValue(key, out object v) && v is int i ? i : 0; }
-        public static void SetInt(string key, int value) { values[key] = value; }
+        public static void SetInt(string key, int value) { values[key] = value; Save(); }
         public static string GetString(string key) { return values.TryGetValue(key, out object v) && v is string s ? s : ""; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static void DeleteAll() { values.Clear(); }
+        public static void SetString(string key, string value) { values[key] = value; Save(); }
+        public static void DeleteAll() { values.Clear(); Save(); }
     }
 }
 
