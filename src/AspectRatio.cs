@@ -26,7 +26,8 @@ public class AspectRatio : MonoBehaviour {
         {
             if (aspectratio < 1.0f)
             {
-                cam.fieldOfView = cam.fieldOfView / aspectratio;
+                // The view width is kept when the tangent of half the vertical angle is divided.
+                cam.fieldOfView = 2f * Mathf.Atan(Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad) / aspectratio) * Mathf.Rad2Deg;
                 // Stored so world selection can restore this zoom. It is only written for narrower
                 // screens.
                 States.worldSelectZoom = cam.fieldOfView;

@@ -49,6 +49,7 @@ public class LevelSelect : MonoBehaviour {
 	
 	private int levelNumberLoad;
 	public GameObject confetti;
+	private float confettiStartX;
 
 	public AudioSource audioController;
 	public AudioClip unlockSound;
@@ -77,6 +78,7 @@ public class LevelSelect : MonoBehaviour {
 		States.diamondsLevels = levelsWithDiamonds;
 		States.diamondColors = diamondColorWorld;
 		States.isInWorldView = false;
+		confettiStartX = confetti.transform.position.x;
 	}
 	void Update () 
 	{
@@ -156,10 +158,9 @@ public class LevelSelect : MonoBehaviour {
 		{
 			if (unlockTimer == 0)
 			{
-				// Confetti is moved 3.45 units for each bonus slot after the first, so slot 3
-				// moves it 6.9 units. The move is added to the current position, so each unlock
-				// moves it again from wherever it was left.
-				confetti.transform.position = new Vector3(confetti.transform.position.x + 3.45f*(States.diamondLevelUnlockInWorld[States.currentWorldSelected-1] - 1), confetti.transform.position.y, confetti.transform.position.z);
+				// Confetti is moved 3.45 units from its start for each bonus slot after the first,
+				// so slot 3 moves it 6.9 units.
+				confetti.transform.position = new Vector3(confettiStartX + 3.45f*(States.diamondLevelUnlockInWorld[States.currentWorldSelected-1] - 1), confetti.transform.position.y, confetti.transform.position.z);
 				if(!audioController.isPlaying)
 				{
 					audioController.PlayOneShot(unlockSound);
@@ -285,6 +286,7 @@ public class LevelSelect : MonoBehaviour {
 	}
 	public void UIUpdate()
 	{
+		diamondCountWorld[States.currentWorldSelected-1] = 0;
 		// The last child of worlds[0] holds the bonus buttons, so it is left out of the regular
 		// level loop.
 		for (int i = 0 ; i < worlds[0].transform.childCount-1 ; i++)
@@ -326,9 +328,10 @@ public class LevelSelect : MonoBehaviour {
 						States.levelAllDiamonds[tmpLevelNumber] = false;
 						bool[] savePrintableVersion = States.levelAllDiamonds.ToArray();
 						PlayerPrefsX.SetBoolArray("levelAllDiamonds", savePrintableVersion);
-						// The diamond mark moves to the world's next entry in levelsWithDiamonds,
-						// chosen by how many diamonds this pass has counted so far.
-						int _level = levelsWithDiamonds[diamondCountWorld[States.currentWorldSelected-1]];
+						// The diamond mark moves to the world's next entry in levelsWithDiamonds
+						// (from its first level, tmpLevelNumber - i), chosen by how many diamonds
+						// this pass has counted so far.
+						int _level = levelsWithDiamonds.FindAll(l => l >= tmpLevelNumber - i)[diamondCountWorld[States.currentWorldSelected-1]];
 						States.levelAllDiamonds[_level] = true;
 						bool[] savePrintableVersion2 = States.levelAllDiamonds.ToArray();
 						PlayerPrefsX.SetBoolArray("levelAllDiamonds", savePrintableVersion2);
@@ -336,18 +339,18 @@ public class LevelSelect : MonoBehaviour {
 						// because later buttons in this loop still get drawn with the new flag.
 						if (_level <= tmpLevelNumber)
 						{
-							// This recursive call redraws every button, and the outer loop then
-							// carries on, so diamondCountWorld can be counted again.
+							// This recursive call redraws every button and counts the diamonds, so
+							// this pass ends here.
 							UIUpdate();
+							return;
 						}
 					}
 					// A diamond counts only for worlds that have a colour in diamondColorWorld.
 					if (States.levelAllDiamonds[tmpLevelNumber] == true && diamondColorWorld.Count > States.currentWorldSelected-1)
 					{
 						Color levelWorldColor = diamondColorWorld[States.currentWorldSelected-1];
-						// diamondCountWorld is built up while the buttons are drawn and is never
-						// cleared inside UIUpdate, so the bonus lock check further down relies on
-						// this running total.
+						// diamondCountWorld is counted afresh while the buttons are drawn, and the
+						// bonus lock check further down relies on this total.
 						diamondCountWorld[States.currentWorldSelected-1] += 1;
 						level.GetChild(1).GetComponent<Image>().color = levelWorldColor;
 					}
@@ -452,7 +455,7 @@ public class LevelSelect : MonoBehaviour {
 							// slots after world w's regular levels. For world 1, bonus 0 reads
 							// index 14.
 							int _level = 14 * States.currentWorldSelected + 3 * (States.currentWorldSelected-1) + i;
-							if (_level <= States.levelCount)
+							if (_level < States.levelCount)
 							{
 							if (States.levelAllStars[_level] >= z)
 							{

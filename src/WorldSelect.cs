@@ -432,7 +432,7 @@ public class WorldSelect : MonoBehaviour
                                         // this seldom triggers.
                                         if (horizontalDirection == 1 && verticalDirection == 1)
                                         {
-                                            if (Vector2.Dot(currentSwipe, new Vector2(1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, 1f)))
+                                            if (Vector2.Dot(currentSwipe, new Vector2(-1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, 1f)))
                                             {
                                                 horizontalDirection = 1;
                                                 verticalDirection = 0;
@@ -447,7 +447,7 @@ public class WorldSelect : MonoBehaviour
 
                                         if (horizontalDirection == 1 && verticalDirection == -1)
                                         {
-                                            if (Vector2.Dot(currentSwipe, new Vector2(1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, -1f)))
+                                            if (Vector2.Dot(currentSwipe, new Vector2(-1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, -1f)))
                                             {
                                                 horizontalDirection = 1;
                                                 verticalDirection = 0;
@@ -462,7 +462,7 @@ public class WorldSelect : MonoBehaviour
 
                                         if (horizontalDirection == -1 && verticalDirection == -1)
                                         {
-                                            if (Vector2.Dot(currentSwipe, new Vector2(-1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, -1f)))
+                                            if (Vector2.Dot(currentSwipe, new Vector2(1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, -1f)))
                                             {
                                                 horizontalDirection = -1;
                                                 verticalDirection = 0;
@@ -477,7 +477,7 @@ public class WorldSelect : MonoBehaviour
 
                                         if (horizontalDirection == -1 && verticalDirection == 1)
                                         {
-                                            if (Vector2.Dot(currentSwipe, new Vector2(-1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, 1f)))
+                                            if (Vector2.Dot(currentSwipe, new Vector2(1f, 0f)) > Vector2.Dot(currentSwipe, new Vector2(0f, 1f)))
                                             {
                                                 horizontalDirection = -1;
                                                 verticalDirection = 0;
@@ -696,7 +696,7 @@ public class WorldSelect : MonoBehaviour
 
 
 
-                        if (Input.GetKeyDown(KeyCode.Space) && !rotating && !movingToUniverse)
+                        if (Input.GetKeyDown(KeyCode.Space) && !rotating && !movingToUniverse && worldNumber <= States.worldsAvailable)
                         {
                             States.currentWorldSelected = worldNumber;
 

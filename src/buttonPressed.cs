@@ -56,7 +56,7 @@ public class buttonPressed : MonoBehaviour
 				child.localPosition = new Vector3 (child.localPosition.x, child.localPosition.y + marginTop, child.localPosition.z);//按钮抬起后文字复位
 			}
 			if (buttonSoundManager != null && !buttonSoundManager.isPlaying) {
-				buttonSoundManager.PlayOneShot (buttonDown); //添加播放音效判断，如果有音效还在播放，则不会重新从头播放这个声音，避免单机过快覆盖掉正常播放音效中的声音
+				buttonSoundManager.PlayOneShot (buttonUp); //添加播放音效判断，如果有音效还在播放，则不会重新从头播放这个声音，避免单机过快覆盖掉正常播放音效中的声音
 			}
 
 		}

@@ -56,7 +56,7 @@ public class levelButtonPressed : MonoBehaviour
             // do not stack.
             if (buttonSoundManager != null && States.returnedToGameStartSound > 2 && buttonSoundManager.isPlaying == false)
             {
-                buttonSoundManager.PlayOneShot(buttonDown);
+                buttonSoundManager.PlayOneShot(buttonUp);
 
             }
         }

@@ -24,8 +24,7 @@ public class titlescreen : MonoBehaviour
 
         if (GameObject.Find("Music") != null)
         {
-            // startSoundManager is only set when "Music" exists, yet the start input calls it
-            // without a null check.
+            // startSoundManager is only set when "Music" exists; the start input plays it only then.
             startSoundManager = GameObject.Find("Music").transform.GetChild(0).GetComponent<StartSounds>();
 
         }
@@ -63,7 +62,8 @@ public class titlescreen : MonoBehaviour
                     {
 
                         Ball.GetComponent<Animation>().Play();
-                        startSoundManager.play(States.returnedToGameStartSound);
+                        if (startSoundManager != null)
+                            startSoundManager.play(States.returnedToGameStartSound);
                         startGameText.gameObject.SetActive(false);
                         // isStarting makes the start sequence run only once; afterwards the prompt
                         // text is emptied.
@@ -79,7 +79,8 @@ public class titlescreen : MonoBehaviour
                 if (Input.anyKeyDown)
                 {
                     Ball.GetComponent<Animation>().Play();
-                    startSoundManager.play(States.returnedToGameStartSound);
+                    if (startSoundManager != null)
+                        startSoundManager.play(States.returnedToGameStartSound);
                     startGameText.gameObject.SetActive(false);
                     States.fromTitleScreen = true;
                     isStarting = true;

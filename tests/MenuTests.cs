@@ -43,10 +43,12 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void SplashShowsThenTurnsOnTheTitle()
+    public void SplashShowsThenTurnsOnTheTitleAndAKeyStartsEvenWithoutMusic()
     {
         SceneManager.LoadScene(0);
-        Run(1.9f);
+        Run(0.1f);
+        Object.Destroy(GameObject.Find("Music"));
+        Run(1.8f);
         Assert.True(Shown("Logo"));
         Assert.False(Shown("Title"));
         Run(0.2f);
@@ -54,6 +56,11 @@ public class MenuTests : GameTest
         Assert.True(Shown("Title"));
         Run(1.9f);
         Assert.Equal("Press any key to start", TextOf("Start text"));
+        Input.SetKeys(KeyCode.Space);
+        Run(0.1f);
+        Assert.True(States.fromTitleScreen);
+        Run(1.5f);
+        Assert.Equal(1, Scene);
     }
 
     [Fact]
@@ -122,6 +129,8 @@ public class MenuTests : GameTest
         ClickAt("World 2");
         Assert.Equal(1, Scene);
         Assert.True(Shown("World unlock"));
+        Press(KeyCode.Space);
+        Assert.Equal(1, Scene);
 
         ClickAt("World 1");
         Assert.Equal(1, States.currentWorldSelected);
@@ -297,7 +306,7 @@ public class MenuTests : GameTest
         try
         {
             ToWorldSelect();
-            Assert.Equal(49 / 0.75f, States.worldSelectZoom, 1);
+            Assert.Equal(2 * System.Math.Atan(System.Math.Tan(24.5 * System.Math.PI / 180) / 0.75) * 180 / System.Math.PI, States.worldSelectZoom, 1);
             Assert.Equal(States.worldSelectZoom, Camera.main.fieldOfView);
             Press(KeyCode.Space);
             Assert.Equal(5 / 0.75f, Camera.main.orthographicSize, 1);
@@ -369,6 +378,18 @@ public class MenuTests : GameTest
         Assert.Equal(1, States.currentWorldSelected);
         Assert.Equal(pages.worldBGColor[0], Find<Renderer>("Floor").material.color);
         Assert.True(Find<Button>("Level 1").enabled);
+        Text diamonds = Child("Level I", 3).transform.GetChild(2).GetComponent<Text>();
+        Assert.Equal("1/1", diamonds.text);
+
+        // A world with diamond levels 2, 3 and 5, and a stray diamond flag on level 4 moved to level 3.
+        Find<LevelSelect>("Level Select").levelsWithDiamonds = new System.Collections.Generic.List<int> { 1, 2, 4 };
+        States.levelAllDiamonds[4] = true;
+        States.levelAllDiamonds[3] = true;
+        Press(KeyCode.RightArrow);
+        Press(KeyCode.LeftArrow);
+        Assert.False(States.levelAllDiamonds[3]);
+        Assert.True(States.levelAllDiamonds[2]);
+        Assert.Equal("3/1", diamonds.text);
     }
 
     [Fact]
@@ -397,13 +418,17 @@ public class MenuTests : GameTest
     {
         ToWorldSelect();
         buttonPressed mute = Find<buttonPressed>("Mute music");
+        mute.buttonUp = AudioClip.Create("Long release", 44100, 1, 44100, false);
         mute.OnButtonDown();
         Assert.Equal("Button down", Find<Image>("Mute music").sprite.name);
         Assert.Equal(-4, Find<Transform>("Mute music icon").localPosition.y);
         Assert.True(Find<AudioSource>("Misc").isPlaying);
+        Run(0.2f);
         mute.OnButtonUp();
         Assert.Equal("Button", Find<Image>("Mute music").sprite.name);
         Assert.Equal(0, Find<Transform>("Mute music icon").localPosition.y);
+        Run(0.5f);
+        Assert.True(Find<AudioSource>("Misc").isPlaying);
 
         Press(KeyCode.Space);
         Find<levelButtonPressed>("Level 1").OnButtonDown();

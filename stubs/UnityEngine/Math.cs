@@ -201,10 +201,13 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Rad2Deg = 57.29578f;
+        public const float Deg2Rad = PI / 180f;
 
         public static float Round(float f) { return (float)Math.Round(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
+        public static float Tan(float f) { return (float)Math.Tan(f); }
+        public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
