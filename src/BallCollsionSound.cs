@@ -38,9 +38,14 @@ public class BallCollsionSound : MonoBehaviour
         if (isBouncePlay)
         {
             // Stopping before Play restarts the tone from the beginning if a bounce is already
-            // sounding.
+            // sounding; that bounce's count ends, as at the end of its wave.
+            if (this.transform.GetComponent<AudioSource>().isPlaying)
+            {
+                States.amountOfSoundsPlaying--;
+            }
             this.transform.GetComponent<AudioSource>().Stop();
             this.transform.GetComponent<AudioSource>().Play();
+            s = 0;
             // Saves the amplitude so it can be restored once the audio thread reports the wave has
             // ended.
             tempAmplitude = amplitude;
@@ -77,9 +82,8 @@ public class BallCollsionSound : MonoBehaviour
             Timer = 0;
             endOfWave = true;
         }
-        // Phase step per array slot; interleaved channels share one array, which is why channels
-        // is in the divisor.
-        float increment = (2 * Mathf.PI * frequency) / (sampleRate * channels);
+        // Phase step per frame; the channels of a frame share one value.
+        float increment = (2 * Mathf.PI * frequency) / sampleRate;
         switch (TypeOfWave)
         {
             case WaveType.Sine:
@@ -129,8 +133,8 @@ public class BallCollsionSound : MonoBehaviour
             case WaveType.Sawtooth:
                 // Samples per sawtooth cycle; at 44100 Hz, 2 Hz and 2 channels this is 44100.
                 int cycleLength = System.Convert.ToInt32(sampleRate / (frequency/channels));
-                int volIncrement = System.Convert.ToInt16(amplitude * 2 / cycleLength);
-                int value = 0;
+                float volIncrement = amplitude * 2 / cycleLength;
+                float value = 0;
                 int wholeCounter = 0;
                 while (wholeCounter < lengthOfSample)
                 {

@@ -52,8 +52,14 @@ public class SoundMixer : MonoBehaviour {
         }
 
         if (isBouncePlay) {
+            // A bounce still sounding is restarted from the start of its envelope, and its count
+            // ends as at the end of its wave.
+            if (transform.GetComponent<AudioSource>().isPlaying) {
+                States.amountOfSoundsPlaying--;
+            }
             transform.GetComponent<AudioSource>().Stop();
             transform.GetComponent<AudioSource>().Play();
+            s = 0;
             // States.amountOfSoundsPlaying is raised here and lowered when endOfWave is seen, so
             // each bounce counts once while it plays.
             tempAmplitude = amplitude;
@@ -91,9 +97,8 @@ public class SoundMixer : MonoBehaviour {
             endOfWave = true;
         }
         
-        // The increment is divided by channels, and the phase also advances once per frame, not
-        // per channel sample.
-        float increment = 1 * frequency * 2 * Mathf.PI / (sampleRate * channels);
+        // The phase advances once per frame, not per channel sample.
+        float increment = 1 * frequency * 2 * Mathf.PI / sampleRate;
         switch (TypeOfWave) {
             case WaveType.Sine:
                 while (i < dataLen) {
@@ -138,10 +143,8 @@ public class SoundMixer : MonoBehaviour {
                 // Samples per sawtooth cycle; for example 48000 / (2 / 2) = 48000 with frequency 2
                 // and two channels.
                 int numberPerWave = Convert.ToInt32(sampleRate / (frequency / channels));
-                // The step is rounded to a short, so a small amplitude over a long cycle can give
-                // a step of 0.
-                short addForEachSample = Convert.ToInt16(amplitude * 2 / numberPerWave);
-                int value2 = 0;
+                float addForEachSample = amplitude * 2 / numberPerWave;
+                float value2 = 0;
                 int counterSpecial = 0;
                 while (counterSpecial < dataLen) {
                     // Each cycle restarts at -amplitude and climbs by the step, writing every

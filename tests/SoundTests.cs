@@ -125,6 +125,13 @@ public class SoundTests : GameTest
         Assert.False(source.isPlaying);
         Assert.Equal(0, States.amountOfSoundsPlaying);
 
+        drop.TypeOfWave = SoundMixer.WaveType.Sawtooth;
+        drop.playBounce();
+        Run(0.1f);
+        source.GetOutputData(samples, 0);
+        Assert.True(samples[10] > samples[0]);
+        Run(0.5f);
+
         States.SoundMuted = true;
         drop.playBounce();
         Run(0.1f);
@@ -166,11 +173,16 @@ public class SoundTests : GameTest
         Assert.Contains(samples, s => s > 0);
         Assert.Contains(samples, s => s < 0);
         Assert.Single(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(samples, System.Math.Abs)));
+        Run(0.15f);
+        collision.playBounce();
+        Run(0.2f);
+        Assert.True(source.isPlaying);
+        Assert.Equal(1, States.amountOfSoundsPlaying);
         Run(0.5f);
         Assert.False(source.isPlaying);
+        Assert.Equal(0, States.amountOfSoundsPlaying);
 
         collision.TypeOfWave = BallCollsionSound.WaveType.Sawtooth;
-        collision.amplitudeMax = 1000;
         collision.playBounce();
         Run(0.05f);
         source.GetOutputData(samples, 0);
