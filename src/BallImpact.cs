@@ -40,7 +40,7 @@ public class BallImpact : MonoBehaviour {
         // the result is applied as a Y rotation.
         float angle = Mathf.Atan2(-verticalDirection, horizontalDirection) * Mathf.Rad2Deg - 90;
         Debug.Log(angle - 90);
-        transform.localRotation = new Quaternion(0, 0, 0, 0);
+        transform.localRotation = Quaternion.identity;
         transform.Rotate(0, angle, 0);
 
         // Placed one tile behind the ball, opposite the move direction on both axes.

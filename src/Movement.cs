@@ -619,13 +619,13 @@ public class Movement : MonoBehaviour
                             if (rollInterpolationValueMaxDist < 4f && rollInterpolationValueMaxDist - rollInterpolationValueMinDist < 0.2f)
                             {
                                 gameObject.transform.GetComponent<AudioSource>().pitch = Random.Range(0.5f, 0.6f);
-                                gameObject.transform.GetComponent<AudioSource>().PlayOneShot(bounceSounds_Long);
+                                gameObject.transform.GetComponent<AudioSource>().PlayOneShot(bounceSounds_Short);
                                 bouncePlayed = true;
                             }
                             else if (rollInterpolationValueMaxDist < 7f && rollInterpolationValueMaxDist - rollInterpolationValueMinDist < 2f)
                             {
                                 gameObject.transform.GetComponent<AudioSource>().pitch = Random.Range(0.5f, 0.7f);
-                                gameObject.transform.GetComponent<AudioSource>().PlayOneShot(bounceSounds_Long);
+                                gameObject.transform.GetComponent<AudioSource>().PlayOneShot(bounceSounds_Middle);
                                 bouncePlayed = true;
                             }
                             else if (rollInterpolationValueMaxDist > 6f && rollInterpolationValueMaxDist - rollInterpolationValueMinDist < 2f)

@@ -120,6 +120,7 @@ public class States : MonoBehaviour {
     // Use this for initialization
     void Start() {
         cacheUpdate();
+        isLoaded = true;
     }
 
     private static bool isLoaded = true;
@@ -211,8 +212,7 @@ public class States : MonoBehaviour {
     public static IEnumerator LoadLevel(int levelNumber) {
         Application.backgroundLoadingPriority = ThreadPriority.Low;
         AsyncOperation async = SceneManager.LoadSceneAsync(levelNumber);
-        // Set before the yield, so a new loss can queue another restart before this load ends.
-        isLoaded = true;
+        // isLoaded is set again by the loaded level's Start, so no restart is queued meanwhile.
         yield return async;
     }
 }

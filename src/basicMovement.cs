@@ -147,15 +147,15 @@ public class basicMovement : MonoBehaviour
             // No impact sound when rolling toward a hole, since the barrel will not hit anything.
             if (tileInDirection != Level.Tile.Hole)
             {
-                // Longer rolls start the sound earlier and with a wider pitch range; only one
-                // sound per roll thanks to bouncePlayed.
+                // Longer rolls start the sound earlier and with a wider pitch range; rolls under 4
+                // play it just before the end. Only one sound per roll thanks to bouncePlayed.
                 if (totalDistance > 1 && totalDistance < 4 && !bouncePlayed && totalDistance - distanceMoved < 0.2f)
                 {
                     gameObject.GetComponent<AudioSource>().pitch = Random.Range(0.5f, 0.6f);
                     gameObject.GetComponent<AudioSource>().PlayOneShot(bounceSounds_LongBarrel);
                     bouncePlayed = true;
                 }
-                else if (totalDistance > 1 && totalDistance < 7 && !bouncePlayed && totalDistance - distanceMoved < 2f)
+                else if (totalDistance >= 4 && totalDistance < 7 && !bouncePlayed && totalDistance - distanceMoved < 2f)
                 {
                     gameObject.GetComponent<AudioSource>().pitch = Random.Range(0.5f, 0.7f);
                     gameObject.GetComponent<AudioSource>().PlayOneShot(bounceSounds_LongBarrel);
@@ -175,7 +175,8 @@ public class basicMovement : MonoBehaviour
                 ballMoveTime = 1;
                 currentBallMoveTime = 0;
                 rollToPos = false;
-                if (levelController.isBlockAtPos((int)moveEndPos.x, (int)moveEndPos.y))
+                // The barrel bounces back to the tile it was registered at, whichever way it rolled.
+                if (levelController.isBlockAtPos((int)Mathf.Round(moveEndPos2.x), (int)Mathf.Round(moveEndPos2.y)))
                 {
                     isBounce = true;
                     startScale = setScale;
@@ -273,7 +274,7 @@ public class basicMovement : MonoBehaviour
                 this.transform.eulerAngles = new Vector3(0, 0, 0);
                 isRollingOver = false;
             }
-            if (transform.eulerAngles.x == 90)
+            if (Mathf.Round(transform.eulerAngles.x) == 90)
             {
                 if (transform.eulerAngles.y > 90)
                 {
