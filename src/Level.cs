@@ -279,7 +279,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=x2; i<26; i++) 
 				{
-					if(levelLayout[i,y2] != 0) 
+					if(levelLayout[i,y2] != Tile.Empty) 
 					{
 						return gameObjectList[i,y2];
 					}
@@ -289,7 +289,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=x2; i>=0; i--) 
 				{
-					if(levelLayout[i,y2] != 0) 
+					if(levelLayout[i,y2] != Tile.Empty) 
 					{
 						return gameObjectList[i,y2];
 					}
@@ -303,7 +303,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=y2; i<16; i++) 
 				{
-					if(levelLayout[x2,i] != 0) 
+					if(levelLayout[x2,i] != Tile.Empty) 
 					{
 						return gameObjectList[x2,i];
 					}
@@ -313,7 +313,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=y2; i>=0; i--) 
 				{
-					if(levelLayout[x2,i] != 0) 
+					if(levelLayout[x2,i] != Tile.Empty) 
 					{
 						return gameObjectList[x2,i];
 					}
@@ -336,7 +336,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=x2; i<26; i++) 
 				{
-					if(levelLayout[i,y2] != 0) 
+					if(levelLayout[i,y2] != Tile.Empty) 
 					{
 						return levelLayout[i,y2];
 					}
@@ -346,7 +346,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=x2; i>=0; i--) 
 				{
-					if(levelLayout[i,y2] != 0) 
+					if(levelLayout[i,y2] != Tile.Empty) 
 					{
 						return levelLayout[i,y2];
 					}
@@ -360,7 +360,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=y2; i<16; i++) 
 				{
-					if(levelLayout[x2,i] != 0) 
+					if(levelLayout[x2,i] != Tile.Empty) 
 					{
 						return levelLayout[x2,i];
 					}
@@ -370,7 +370,7 @@ public class Level : MonoBehaviour
 			{
 				for(int i=y2; i>=0; i--) 
 				{
-					if(levelLayout[x2,i] != 0) 
+					if(levelLayout[x2,i] != Tile.Empty) 
 					{
 						return levelLayout[x2,i];
 					}

@@ -11,9 +11,9 @@ public class RefillHints : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        // Pressing H or a new day refills fewer than three hints to the default and saves them.
+        // Pressing H or a new day refills hints below the default up to it and saves them.
         if (Input.GetKey(KeyCode.H) || States.newDay) {
-            if (States.hints < 3) {
+            if (States.hints < States.hintAmountDefault) {
                 States.hints = States.hintAmountDefault;
                 PlayerPrefs.SetInt("Hints", States.hints);
             }
