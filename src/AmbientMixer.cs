@@ -65,8 +65,7 @@ public class AmbientMixer : MonoBehaviour {
         }
         else if (!States.won && isChanged)
         {
-            float newPitchLevel = Random.Range(pitchLevels[States.currentWorldSelected - 1] - 0.1f, pitchLevels[States.currentWorldSelected - 1] + 0.1f);
-            pitchLevel = newPitchLevel;
+            pitchLevel = Random.Range(pitchLevels[States.currentWorldSelected - 1] - 0.1f, pitchLevels[States.currentWorldSelected - 1] + 0.1f);
             isChanged = false;
         }
 
@@ -83,16 +82,13 @@ public class AmbientMixer : MonoBehaviour {
             // One chance in four per retarget to drift the pitch, never while the win state holds.
             if (Random.Range(0, 4) == 0 && !isChanged)
             {
-                float newPitchLevel = Random.Range(pitchLevels[States.currentWorldSelected - 1] - 0.1f, pitchLevels[States.currentWorldSelected - 1] + 0.1f);
-                pitchLevel = newPitchLevel;
+                pitchLevel = Random.Range(pitchLevels[States.currentWorldSelected - 1] - 0.1f, pitchLevels[States.currentWorldSelected - 1] + 0.1f);
             }
             for (int i = 0; i < strings.Length; i++)
             {
-                float num1 = 0;
-                float num2 = 0.02f * volume;
                 // The target is random in [0, 0.02*volume]. Anything under 0.004*volume, or on a
                 // source still at an old pitch, is silenced.
-                volumeLevels[i] = Random.Range(num1,num2);
+                volumeLevels[i] = Random.Range(0f, 0.02f * volume);
                 if (volumeLevels[i] < 0.004f * volume || strings[i].pitch != pitchLevel)
                 {
                     volumeLevels[i] = 0f;

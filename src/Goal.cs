@@ -50,8 +50,7 @@ public class Goal : MonoBehaviour {
             if (!States.levelCompleted[currentScene.buildIndex - States.levelsBeforeStart])
             {
                 States.levelAllNumbers[currentScene.buildIndex - States.levelsBeforeStart] = levelController.levelNumber * States.currentWorldSelected;
-                var array1 = States.levelAllNumbers.ToArray();
-                PlayerPrefsX.SetIntArray("levelAllNumbers", array1);
+                PlayerPrefsX.SetIntArray("levelAllNumbers", States.levelAllNumbers.ToArray());
 
 
                 if (currentScene.buildIndex == (SceneManager.sceneCountInBuildSettings - 4))
@@ -141,20 +140,17 @@ public class Goal : MonoBehaviour {
             {
                 States.previousHintAmountShowed = 0;
                 States.levelAllHintsShown[currentScene.buildIndex - States.levelsBeforeStart] = 0;
-                var array3 = States.levelAllHintsShown.ToArray();
-                PlayerPrefsX.SetIntArray("levelAllHintsShown", array3);
+                PlayerPrefsX.SetIntArray("levelAllHintsShown", States.levelAllHintsShown.ToArray());
             }
 
-            var array2 = States.levelCompleted.ToArray();
-            PlayerPrefsX.SetBoolArray("LevelCompleted", array2);
+            PlayerPrefsX.SetBoolArray("LevelCompleted", States.levelCompleted.ToArray());
 
             if (States.gotDiamond == true)
             {
                 States.levelAllDiamonds[currentScene.buildIndex - States.levelsBeforeStart] = true;
                 States.gotDiamond = false;
                 States.tempDiamond = true;
-                var array5 = States.levelAllDiamonds.ToArray();
-                PlayerPrefsX.SetBoolArray("levelAllDiamonds", array5);
+                PlayerPrefsX.SetBoolArray("levelAllDiamonds", States.levelAllDiamonds.ToArray());
             }
 
             // Stars: at least oneStarMoves gives 1, at least twoStarMoves gives 2, above zero
@@ -190,12 +186,10 @@ public class Goal : MonoBehaviour {
             if (moveCount < States.levelAllMoves[currentScene.buildIndex - States.levelsBeforeStart] || States.tempStars > States.levelAllStars[currentScene.buildIndex - States.levelsBeforeStart])
             {
                 States.levelAllStars[currentScene.buildIndex - States.levelsBeforeStart] = States.tempStars;
-                var array7 = States.levelAllStars.ToArray();
-                PlayerPrefsX.SetIntArray("levelAllStars", array7);
+                PlayerPrefsX.SetIntArray("levelAllStars", States.levelAllStars.ToArray());
 
                 States.levelAllMoves[currentScene.buildIndex - States.levelsBeforeStart] = moveCount;
-                var array8 = States.levelAllMoves.ToArray();
-                PlayerPrefsX.SetIntArray("levelAllMoves", array8);
+                PlayerPrefsX.SetIntArray("levelAllMoves", States.levelAllMoves.ToArray());
             }
 
             // For premium players, finishing the 4th level of a world unlocks up to that world's

@@ -94,9 +94,8 @@ public class Hints : MonoBehaviour
 			// The count rises only when a hint was found, so it never passes the hint list's
 			// length.
 			States.levelAllHintsShown[currentScene.buildIndex-States.levelsBeforeStart]++;
-			int[] arrayLevelAllHintsShown = States.levelAllHintsShown.ToArray();
 			// The whole per-level array is written each time, not only this level's entry.
-			PlayerPrefsX.SetIntArray("levelAllHintsShown", arrayLevelAllHintsShown);
+			PlayerPrefsX.SetIntArray("levelAllHintsShown", States.levelAllHintsShown.ToArray());
 		}
 	}
 }

@@ -175,8 +175,7 @@ public class LevelSelect : MonoBehaviour {
 				Transform exampleLevel = worlds[0].GetChild(worlds[0].childCount-1);
 				for (int i = 0 ; i < diamondLevelUnlockCounter-1 ; i++)
 				{
-					int index = i;
-					GameObject bonusButton = exampleLevel.GetChild(index).gameObject;
+					GameObject bonusButton = exampleLevel.GetChild(i).gameObject;
 					GameObject bonusLock = bonusButton.transform.GetChild(3).gameObject;
 					bonusLock.SetActive(false);
 					bonusButton.transform.GetChild(2).gameObject.SetActive(true);
@@ -326,15 +325,13 @@ public class LevelSelect : MonoBehaviour {
 					if (States.levelAllDiamonds[tmpLevelNumber] == true && !levelsWithDiamonds.Contains(tmpLevelNumber))
 					{
 						States.levelAllDiamonds[tmpLevelNumber] = false;
-						bool[] savePrintableVersion = States.levelAllDiamonds.ToArray();
-						PlayerPrefsX.SetBoolArray("levelAllDiamonds", savePrintableVersion);
+						PlayerPrefsX.SetBoolArray("levelAllDiamonds", States.levelAllDiamonds.ToArray());
 						// The diamond mark moves to the world's next entry in levelsWithDiamonds
 						// (from its first level, tmpLevelNumber - i), chosen by how many diamonds
 						// this pass has counted so far.
 						int _level = levelsWithDiamonds.FindAll(l => l >= tmpLevelNumber - i)[diamondCountWorld[States.currentWorldSelected-1]];
 						States.levelAllDiamonds[_level] = true;
-						bool[] savePrintableVersion2 = States.levelAllDiamonds.ToArray();
-						PlayerPrefsX.SetBoolArray("levelAllDiamonds", savePrintableVersion2);
+						PlayerPrefsX.SetBoolArray("levelAllDiamonds", States.levelAllDiamonds.ToArray());
 						// Redraw only when the moved mark lands on this level or an earlier one,
 						// because later buttons in this loop still get drawn with the new flag.
 						if (_level <= tmpLevelNumber)
@@ -421,8 +418,7 @@ public class LevelSelect : MonoBehaviour {
 				bonusLock.SetActive(true);
 				bonusLock.transform.GetChild(0).gameObject.SetActive(false);
 				bonusLock.transform.GetChild(1).gameObject.SetActive(true);
-				var lockColor = Color.white;
-				bonusLock.transform.GetChild(1).GetComponent<Image>().color = lockColor;
+				bonusLock.transform.GetChild(1).GetComponent<Image>().color = Color.white;
 				// The lock label shows diamonds counted against the target, for example "4/6".
 				bonusLock.transform.GetChild(2).gameObject.GetComponent<Text>().text = diamondCountWorld[States.currentWorldSelected-1]+"/"+bonusButton.GetComponent<UnlockLevel>().UnlockDiamond;
 				if (diamondCountWorld[States.currentWorldSelected-1] >= bonusButton.GetComponent<UnlockLevel>().UnlockDiamond)
@@ -480,14 +476,12 @@ public class LevelSelect : MonoBehaviour {
 					}
 					else 
 					{
-						int[] printableVersion;
 						diamondLevelUnlockCounter += 1;
 						diamondLevelUnlock = true;
 						// Saved straight away so the unlock animation plays only once. On the next
 						// UIUpdate this slot passes the check above and is drawn as open.
 						States.diamondLevelUnlockInWorld[States.currentWorldSelected-1] = i+1;
-						printableVersion = States.diamondLevelUnlockInWorld.ToArray();
-						PlayerPrefsX.SetIntArray("diamondLevelUnlockInWorld",printableVersion);
+						PlayerPrefsX.SetIntArray("diamondLevelUnlockInWorld",States.diamondLevelUnlockInWorld.ToArray());
 					}
 				} 
 			}

@@ -855,8 +855,7 @@ public class Movement : MonoBehaviour
         }
         else
         {
-            Vector3 setpos = transform.position;
-            levelController.setEmptyAtPos((int)Mathf.Round(setpos.x), (int)Mathf.Round(setpos.y));
+            levelController.setEmptyAtPos((int)Mathf.Round(transform.position.x), (int)Mathf.Round(transform.position.y));
         }
        
         rollToPos = true;

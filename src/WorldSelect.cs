@@ -915,9 +915,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelCompleted.Add(false);
 
 
-                bool[] allCompleteToArray = States.levelCompleted.ToArray();
-
-                PlayerPrefsX.SetBoolArray("LevelCompleted", allCompleteToArray);
+                PlayerPrefsX.SetBoolArray("LevelCompleted", States.levelCompleted.ToArray());
             }
         }
         else if (States.levelCompleted.Count > States.levelCount)
@@ -929,9 +927,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelCompleted.RemoveAt(i);
 
 
-                bool[] allCompleteToArray = States.levelCompleted.ToArray();
-
-                PlayerPrefsX.SetBoolArray("LevelCompleted", allCompleteToArray);
+                PlayerPrefsX.SetBoolArray("LevelCompleted", States.levelCompleted.ToArray());
             }
         }
 
@@ -942,9 +938,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllDiamonds.Add(false);
 
 
-                bool[] arrayToSave = States.levelAllDiamonds.ToArray();
-
-                PlayerPrefsX.SetBoolArray("levelAllDiamonds", arrayToSave);
+                PlayerPrefsX.SetBoolArray("levelAllDiamonds", States.levelAllDiamonds.ToArray());
             }
         }
         else if (States.levelAllDiamonds.Count > States.levelCount)
@@ -955,9 +949,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllDiamonds.RemoveAt(i);
 
 
-                bool[] arrayToSave = States.levelAllDiamonds.ToArray();
-
-                PlayerPrefsX.SetBoolArray("levelAllDiamonds", arrayToSave);
+                PlayerPrefsX.SetBoolArray("levelAllDiamonds", States.levelAllDiamonds.ToArray());
             }
         }
 
@@ -970,9 +962,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllNumbers.Add(i);
 
 
-                int[] arrayToSave = States.levelAllNumbers.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllNumbers", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllNumbers", States.levelAllNumbers.ToArray());
             }
         }
         else if (States.levelAllNumbers.Count > States.levelCount)
@@ -983,9 +973,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllNumbers.RemoveAt(i);
 
 
-                int[] arrayToSave = States.levelAllNumbers.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllNumbers", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllNumbers", States.levelAllNumbers.ToArray());
             }
         }
 
@@ -996,9 +984,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllStars.Add(0);
 
 
-                int[] arrayToSave = States.levelAllStars.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllStars", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllStars", States.levelAllStars.ToArray());
             }
         }
         else if (States.levelAllStars.Count > States.levelCount)
@@ -1009,9 +995,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllStars.RemoveAt(i);
 
 
-                int[] arrayToSave = States.levelAllStars.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllStars", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllStars", States.levelAllStars.ToArray());
             }
         }
 
@@ -1022,9 +1006,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllMoves.Add(0);
 
 
-                int[] arrayToSave = States.levelAllMoves.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllMoves", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllMoves", States.levelAllMoves.ToArray());
             }
         }
         else if (States.levelAllMoves.Count > States.levelCount)
@@ -1035,9 +1017,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllMoves.RemoveAt(i);
 
 
-                int[] arrayToSave = States.levelAllMoves.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllMoves", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllMoves", States.levelAllMoves.ToArray());
             }
         }
 
@@ -1048,9 +1028,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllHintsShown.Add(0);
 
 
-                int[] arrayToSave = States.levelAllHintsShown.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllHintsShown", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllHintsShown", States.levelAllHintsShown.ToArray());
             }
         }
         else if (States.levelAllHintsShown.Count > States.levelCount)
@@ -1061,9 +1039,7 @@ public class WorldSelect : MonoBehaviour
                 States.levelAllHintsShown.RemoveAt(i);
 
 
-                int[] arrayToSave = States.levelAllHintsShown.ToArray();
-
-                PlayerPrefsX.SetIntArray("levelAllHintsShown", arrayToSave);
+                PlayerPrefsX.SetIntArray("levelAllHintsShown", States.levelAllHintsShown.ToArray());
             }
         }
 
@@ -1075,9 +1051,7 @@ public class WorldSelect : MonoBehaviour
                 States.diamondLevelUnlockInWorld.Add(0);
 
 
-                int[] arrayToSave = States.diamondLevelUnlockInWorld.ToArray();
-
-                PlayerPrefsX.SetIntArray("diamondLevelUnlockInWorld", arrayToSave);
+                PlayerPrefsX.SetIntArray("diamondLevelUnlockInWorld", States.diamondLevelUnlockInWorld.ToArray());
             }
         }
         else if (States.diamondLevelUnlockInWorld.Count > States.amountOfWorlds)
@@ -1088,9 +1062,7 @@ public class WorldSelect : MonoBehaviour
                 States.diamondLevelUnlockInWorld.RemoveAt(i);
 
 
-                int[] arrayToSave = States.diamondLevelUnlockInWorld.ToArray();
-
-                PlayerPrefsX.SetIntArray("diamondLevelUnlockInWorld", arrayToSave);
+                PlayerPrefsX.SetIntArray("diamondLevelUnlockInWorld", States.diamondLevelUnlockInWorld.ToArray());
             }
         }
 

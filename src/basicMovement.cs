@@ -313,8 +313,7 @@ public class basicMovement : MonoBehaviour
         }
         else
         {
-            Vector3 place = transform.position;
-            levelController.setEmptyAtPos((int)Mathf.Round(place.x), (int)Mathf.Round(place.y));
+            levelController.setEmptyAtPos((int)Mathf.Round(transform.position.x), (int)Mathf.Round(transform.position.y));
 
         }
 

@@ -250,8 +250,7 @@ public class generalMenu : MonoBehaviour {
 			// completed.
 			if (States.levelAllNumbers[currentScene.buildIndex - States.levelsBeforeStart] != levelController.levelNumber*States.currentWorldSelected) {
 				States.levelAllNumbers[currentScene.buildIndex - States.levelsBeforeStart] = levelController.levelNumber*States.currentWorldSelected;
-				int[] levelAllNumbersArray = States.levelAllNumbers.ToArray ();
-				PlayerPrefsX.SetIntArray ("levelAllNumbers", levelAllNumbersArray);
+				PlayerPrefsX.SetIntArray ("levelAllNumbers", States.levelAllNumbers.ToArray ());
 				// A three-star result stores one less than twoStarMoves as the best move count,
 				// and two stars store one less than oneStarMoves, so the board shows the threshold
 				// rather than the moves actually used.
@@ -261,8 +260,7 @@ public class generalMenu : MonoBehaviour {
 				if (States.levelAllStars[currentScene.buildIndex - States.levelsBeforeStart] == 2) {
 					States.levelAllMoves[currentScene.buildIndex - States.levelsBeforeStart] = levelController.oneStarMoves-1;
 				}
-				int[] levelAllMovesArray = States.levelAllMoves.ToArray ();
-				PlayerPrefsX.SetIntArray ("levelAllMoves", levelAllMovesArray);
+				PlayerPrefsX.SetIntArray ("levelAllMoves", States.levelAllMoves.ToArray ());
 			}
 			showScoreScreen = true;
 		}
