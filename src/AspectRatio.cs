@@ -8,7 +8,7 @@ public class AspectRatio : MonoBehaviour {
 
     void Awake() {
 
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         // Values below 1 mean narrower than the reference. For example, a 4:3 screen gives
         // 1.333/1.778 ≈ 0.75, and the size is divided by it.
         float aspectratio = ratio / 1.778027f; 

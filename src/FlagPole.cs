@@ -29,7 +29,7 @@ public class FlagPole : MonoBehaviour {
         blockPosMoved = new Vector3(blockPos.x, blockPos.y + 17, blockPos.z);
 
         // Sprite per level within a world, with 17 levels per world.
-        int levelNumber = (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex - States.levelsBeforeStart) % 17;
+        int levelNumber = (SceneManager.GetActiveScene().buildIndex - States.levelsBeforeStart) % 17;
 
         if (levelNumber < sprites.Length)
         {

@@ -81,7 +81,7 @@ public class Impact : MonoBehaviour
 				// hit, so only one side snaps and pushes the other.
 				if(!transform.gameObject.GetComponent<basicMovement>().impactFirst)
 				{
-					objectHit.gameObject.GetComponent<basicMovement>().impactFirst = true;;
+					objectHit.gameObject.GetComponent<basicMovement>().impactFirst = true;
 				}
 
 				if(objectHit.gameObject.GetComponent<basicMovement>().impactFirst) 

@@ -82,7 +82,7 @@ public class SoundMixer : MonoBehaviour {
         int dataLen = data.Length;
         // s counts samples written across calls, so Timer is the seconds elapsed since the wave
         // restarted.
-        Timer = s / (float)sampleRate;
+        Timer = s / sampleRate;
         float progress = Timer /duration;
         // Both curves are sampled once per buffer, so amplitude and pitch change in steps of one
         // buffer, not per sample.

@@ -72,9 +72,9 @@ public class SwitchPage : MonoBehaviour {
     /// with 0.2 gives 0.6, and with -0.224 gives 0.388.
     /// </summary>
     public static Color ChangeColorBrightness(Color color, float correctionFactor) {
-        var red = (float)color.r;
-        var green = (float)color.g;
-        var blue = (float)color.b;
+        var red = color.r;
+        var green = color.g;
+        var blue = color.b;
 
         if (correctionFactor < 0) {
             correctionFactor = 1 + correctionFactor;

@@ -74,7 +74,7 @@ public class basicMovement : MonoBehaviour
             // moveEndPos stops half a tile before the hit block and moveEndPos2 one tile before
             // it; rolling right into a block at x 5 gives 4.5 and 4.
             moveEndPos = new Vector3(blockPos.x - (float)horizontalDirection / 2, blockPos.y - (float)verticalDirection / 2, transform.position.z);
-            moveEndPos2 = new Vector3(blockPos.x - (float)horizontalDirection, blockPos.y - (float)verticalDirection, transform.position.z);
+            moveEndPos2 = new Vector3(blockPos.x - horizontalDirection, blockPos.y - verticalDirection, transform.position.z);
 
             GameObject foundObject = levelController.getFirstObjectInDirection(posx, posy, horizontalDirection, verticalDirection);
 
@@ -262,7 +262,7 @@ public class basicMovement : MonoBehaviour
 
         // Spins around a point 0.63 above the barrel while a roll-over direction is set; zero
         // rotations make this a no-op.
-        transform.RotateAround(new Vector3(transform.position.x, transform.position.y, transform.position.z + 0.630f), new Vector3((float)verticalRotation, (float)-horizontalRotation, 0), speedRotation);
+        transform.RotateAround(new Vector3(transform.position.x, transform.position.y, transform.position.z + 0.630f), new Vector3(verticalRotation, -horizontalRotation, 0), speedRotation);
 
         if (isRollingOver)
         {
