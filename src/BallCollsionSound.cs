@@ -71,9 +71,9 @@ public class BallCollsionSound : MonoBehaviour
         // second.
         Timer = s / sampleRate;
         // Normalised position through the sound, used as the x value for both envelope curves.
-        float iti = Timer / duration;
-        amplitude = amplitudeMax * ADSR.Evaluate(iti);
-        frequency = frequencyMax * Frequence.Evaluate(iti);
+        float progress = Timer / duration;
+        amplitude = amplitudeMax * ADSR.Evaluate(progress);
+        frequency = frequencyMax * Frequence.Evaluate(progress);
         // Once past duration the sample count restarts, so the next play begins at the start of
         // the envelope.
         if (Timer > duration)

@@ -22,13 +22,13 @@ public class Impact : MonoBehaviour
 			int previousDX = (int)(Mathf.Round(objectHit.transform.position.x) - Mathf.Round(transform.position.x));
 			int previousDY = (int)(Mathf.Round(objectHit.transform.position.y) - Mathf.Round(transform.position.y));
 
-			int dX = (int)Mathf.Round(objectHit.transform.position.x);
-			int dY = (int)Mathf.Round(objectHit.transform.position.y);
-			float dZ = objectHit.transform.position.z;
+			int posX = (int)Mathf.Round(objectHit.transform.position.x);
+			int posY = (int)Mathf.Round(objectHit.transform.position.y);
+			float posZ = objectHit.transform.position.z;
 			
 			// The ball snaps to its rounded cell before stopping, so it always rests on integer
 			// coordinates.
-			objectHit.transform.GetComponent<Movement>().setPos(new Vector3(dX, dY, dZ), previousDX, previousDY);
+			objectHit.transform.GetComponent<Movement>().setPos(new Vector3(posX, posY, posZ), previousDX, previousDY);
 			objectHit.transform.GetComponent<Movement>().stopMoving();
 			
 			if(transform.tag == "Barrel") 
@@ -71,9 +71,9 @@ public class Impact : MonoBehaviour
 			int previousDX = (int)(Mathf.Round(objectHit.transform.position.x) - Mathf.Round(transform.position.x));
 			int previousDY = (int)(Mathf.Round(objectHit.transform.position.y) - Mathf.Round(transform.position.y));
 
-			int dX = (int)Mathf.Round(objectHit.transform.position.x);
-			int dY = (int)Mathf.Round(objectHit.transform.position.y);
-			float dZ = objectHit.transform.position.z;
+			int posX = (int)Mathf.Round(objectHit.transform.position.x);
+			int posY = (int)Mathf.Round(objectHit.transform.position.y);
+			float posZ = objectHit.transform.position.z;
 			
 			if(transform.tag == "Barrel") 
 			{
@@ -86,7 +86,7 @@ public class Impact : MonoBehaviour
 
 				if(objectHit.gameObject.GetComponent<basicMovement>().impactFirst) 
 				{
-					objectHit.transform.GetComponent<basicMovement>().setPos(new Vector3(dX, dY, dZ));
+					objectHit.transform.GetComponent<basicMovement>().setPos(new Vector3(posX, posY, posZ));
 					objectHit.transform.GetComponent<basicMovement>().stopMoving();
 
 					if(Mathf.Round(transform.localEulerAngles.x) == 0) 
@@ -117,7 +117,7 @@ public class Impact : MonoBehaviour
 			{
 				// Walls and other non-barrel triggers simply snap the incoming barrel to its cell
 				// and stop it.
-				objectHit.transform.GetComponent<basicMovement>().setPos(new Vector3(dX, dY, dZ));
+				objectHit.transform.GetComponent<basicMovement>().setPos(new Vector3(posX, posY, posZ));
 				objectHit.transform.GetComponent<basicMovement>().stopMoving();
 			}
 		}

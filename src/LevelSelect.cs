@@ -105,8 +105,8 @@ public class LevelSelect : MonoBehaviour {
 			float finalVal = 0f;
 			this.currentFadeTime += Time.deltaTime;
 			float t = fadeCurve.Evaluate(currentFadeTime);
-			float tt = Mathf.Lerp(currentFade, finalVal, t);
-			fadeScreen.GetComponent<Image>().color = new Color(0f,0f,0f,tt);
+			float lerpedValue = Mathf.Lerp(currentFade, finalVal, t);
+			fadeScreen.GetComponent<Image>().color = new Color(0f,0f,0f,lerpedValue);
 			
 			// Ends only when the curve returns exactly 1, so fadeCurve must reach a value of
 			// exactly 1. If it never does, the fade never finishes.
@@ -139,8 +139,8 @@ public class LevelSelect : MonoBehaviour {
 			}
 			this.currentFadeTime += Time.deltaTime;
 			float t = fadeCurve.Evaluate(currentFadeTime);
-			float tt = Mathf.Lerp(currentFade, finalVal, t);
-			fadeScreen.GetComponent<Image>().color = new Color(0f,0f,0f,tt);
+			float lerpedValue = Mathf.Lerp(currentFade, finalVal, t);
+			fadeScreen.GetComponent<Image>().color = new Color(0f,0f,0f,lerpedValue);
 			
 			// The level loads only after the fade reaches full black. This also depends on
 			// fadeCurve reaching exactly 1.
@@ -172,10 +172,10 @@ public class LevelSelect : MonoBehaviour {
 			// newest slot waits until unlockAtTime.
 			if (unlockTimer == 0 && diamondLevelUnlockCounter > 1)
 			{
-				Transform exampleLevel = worlds[0].GetChild(worlds[0].childCount-1);
+				Transform bonusButtonHolder = worlds[0].GetChild(worlds[0].childCount-1);
 				for (int i = 0 ; i < diamondLevelUnlockCounter-1 ; i++)
 				{
-					GameObject bonusButton = exampleLevel.GetChild(i).gameObject;
+					GameObject bonusButton = bonusButtonHolder.GetChild(i).gameObject;
 					GameObject bonusLock = bonusButton.transform.GetChild(3).gameObject;
 					bonusLock.SetActive(false);
 					bonusButton.transform.GetChild(2).gameObject.SetActive(true);
@@ -219,9 +219,9 @@ public class LevelSelect : MonoBehaviour {
 				diamondLevelUnlock = false;
 				unlockTimer = 0f;
 
-				Transform exampleLevel = worlds[0].GetChild(worlds[0].childCount-1);
+				Transform bonusButtonHolder = worlds[0].GetChild(worlds[0].childCount-1);
 				int index = States.diamondLevelUnlockInWorld[States.currentWorldSelected-1]-1;
-				GameObject bonusButton = exampleLevel.GetChild(index).gameObject;
+				GameObject bonusButton = bonusButtonHolder.GetChild(index).gameObject;
 				GameObject bonusLock = bonusButton.transform.GetChild(3).gameObject;
 				bonusLock.SetActive(false);
 				bonusButton.transform.GetChild(2).gameObject.SetActive(true);
@@ -401,10 +401,10 @@ public class LevelSelect : MonoBehaviour {
 		{
 			allStars += i;
 		}
-		Transform exampleLevel = worlds[0].GetChild(worlds[0].childCount-1);
-		for (int i = 0 ; i < exampleLevel.childCount ; i++)
+		Transform bonusButtonHolder = worlds[0].GetChild(worlds[0].childCount-1);
+		for (int i = 0 ; i < bonusButtonHolder.childCount ; i++)
 		{
-			GameObject bonusButton = exampleLevel.GetChild(i).gameObject;
+			GameObject bonusButton = bonusButtonHolder.GetChild(i).gameObject;
 			GameObject bonusLock = bonusButton.transform.GetChild(3).gameObject;
 			if (bonusButton.GetComponent<UnlockLevel>().isDiamonds == true)
 			{

@@ -117,8 +117,8 @@ public class Movement : MonoBehaviour
         if (!States.won && !Level.levelLoadIn && !States.lost)
         {
             // Rounded position is the grid cell used for every wall check below.
-            int posX_floor = (int)Mathf.Round(transform.position.x);
-            int posY_floor = (int)Mathf.Round(transform.position.y);
+            int posX = (int)Mathf.Round(transform.position.x);
+            int posY = (int)Mathf.Round(transform.position.y);
 
             if (!ismoving)
             {
@@ -157,13 +157,13 @@ public class Movement : MonoBehaviour
 									}
 
 									tempDirection.Normalize();
-                                    if (Vector2.Dot(tempDirection, new Vector2(-1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX_floor - 1, posY_floor) == false)
+                                    if (Vector2.Dot(tempDirection, new Vector2(-1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX - 1, posY) == false)
                                     {
                                         horizontalDirectionTemp = -1;
                                         verticalDirectionTemp = 0;
 
                                     }
-                                    else if (Vector2.Dot(tempDirection, new Vector2(1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX_floor + 1, posY_floor) == false)
+                                    else if (Vector2.Dot(tempDirection, new Vector2(1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX + 1, posY) == false)
                                     {
                                         horizontalDirectionTemp = 1;
                                         verticalDirectionTemp = 0;
@@ -174,13 +174,13 @@ public class Movement : MonoBehaviour
                                     }
                                     // The vertical test runs after the horizontal one and clears
                                     // it, so a drag that passes both keeps the vertical direction.
-                                    if (Vector2.Dot(tempDirection, new Vector2(0f, 1f)) > swipeRotation && levelController.isBlockAtPos(posX_floor, posY_floor + 1) == false)
+                                    if (Vector2.Dot(tempDirection, new Vector2(0f, 1f)) > swipeRotation && levelController.isBlockAtPos(posX, posY + 1) == false)
                                     {
                                         verticalDirectionTemp = 1;
                                         horizontalDirectionTemp = 0;
 
                                     }
-                                    else if (Vector2.Dot(tempDirection, new Vector2(0f, -1f)) > swipeRotation && levelController.isBlockAtPos(posX_floor, posY_floor - 1) == false)
+                                    else if (Vector2.Dot(tempDirection, new Vector2(0f, -1f)) > swipeRotation && levelController.isBlockAtPos(posX, posY - 1) == false)
                                     {
                                         verticalDirectionTemp = -1;
                                         horizontalDirectionTemp = 0;
@@ -257,7 +257,7 @@ public class Movement : MonoBehaviour
 										
 										currentSwipe.Normalize();
 
-										if (Vector2.Dot(currentSwipe, new Vector2(-1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX_floor - 1, posY_floor) == false)
+										if (Vector2.Dot(currentSwipe, new Vector2(-1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX - 1, posY) == false)
 										{
 											if (!isBounce)
 											{
@@ -269,7 +269,7 @@ public class Movement : MonoBehaviour
 												horizontalDirectionStore = -1;
 											}
 										}
-										else if (Vector2.Dot(currentSwipe, new Vector2(1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX_floor + 1, posY_floor) == false)
+										else if (Vector2.Dot(currentSwipe, new Vector2(1f, 0f)) > swipeRotation && levelController.isBlockAtPos(posX + 1, posY) == false)
 										{
 											if (!isBounce)
 											{
@@ -281,7 +281,7 @@ public class Movement : MonoBehaviour
 												horizontalDirectionStore = 1;
 											}
 										}
-										else if (Vector2.Dot(currentSwipe, new Vector2(0f, 1f)) > swipeRotation && levelController.isBlockAtPos(posX_floor, posY_floor + 1) == false)
+										else if (Vector2.Dot(currentSwipe, new Vector2(0f, 1f)) > swipeRotation && levelController.isBlockAtPos(posX, posY + 1) == false)
 										{
 											if (!isBounce)
 											{
@@ -293,7 +293,7 @@ public class Movement : MonoBehaviour
 												verticalDirectionStore = 1;
 											}
 										}
-										else if (Vector2.Dot(currentSwipe, new Vector2(0f, -1f)) > swipeRotation && levelController.isBlockAtPos(posX_floor, posY_floor - 1) == false)
+										else if (Vector2.Dot(currentSwipe, new Vector2(0f, -1f)) > swipeRotation && levelController.isBlockAtPos(posX, posY - 1) == false)
 										{
 											if (!isBounce)
 											{
@@ -367,7 +367,7 @@ public class Movement : MonoBehaviour
                     }
 
                     //Left Arrow Press
-                    if (Input.GetKey(KeyCode.LeftArrow) && levelController.isBlockAtPos(posX_floor - 1, posY_floor) == false && Input.GetKey(KeyCode.LeftShift) == false)
+                    if (Input.GetKey(KeyCode.LeftArrow) && levelController.isBlockAtPos(posX - 1, posY) == false && Input.GetKey(KeyCode.LeftShift) == false)
                     {
                         if (!isBounce)
                         {
@@ -379,7 +379,7 @@ public class Movement : MonoBehaviour
                             horizontalDirectionStore = -1;
                         }
                     }
-                    else if (Input.GetKey(KeyCode.RightArrow) && levelController.isBlockAtPos(posX_floor + 1, posY_floor) == false && Input.GetKey(KeyCode.LeftShift) == false)
+                    else if (Input.GetKey(KeyCode.RightArrow) && levelController.isBlockAtPos(posX + 1, posY) == false && Input.GetKey(KeyCode.LeftShift) == false)
                     {
                         if (!isBounce)
                         {
@@ -391,7 +391,7 @@ public class Movement : MonoBehaviour
                             horizontalDirectionStore = 1;
                         }
                     }
-                    else if (Input.GetKey(KeyCode.UpArrow) && levelController.isBlockAtPos(posX_floor, posY_floor + 1) == false && Input.GetKey(KeyCode.LeftShift) == false)
+                    else if (Input.GetKey(KeyCode.UpArrow) && levelController.isBlockAtPos(posX, posY + 1) == false && Input.GetKey(KeyCode.LeftShift) == false)
                     {
                         if (!isBounce)
                         {
@@ -404,7 +404,7 @@ public class Movement : MonoBehaviour
                         }
 
                     }
-                    else if (Input.GetKey(KeyCode.DownArrow) && levelController.isBlockAtPos(posX_floor, posY_floor - 1) == false && Input.GetKey(KeyCode.LeftShift) == false)
+                    else if (Input.GetKey(KeyCode.DownArrow) && levelController.isBlockAtPos(posX, posY - 1) == false && Input.GetKey(KeyCode.LeftShift) == false)
                     {
                         if (!isBounce)
                         {
@@ -476,7 +476,7 @@ public class Movement : MonoBehaviour
                 }
 
                 //stop line
-                if (levelController.isGoalInDirection(posX_floor, posY_floor, (int)direction.x, (int)direction.y))
+                if (levelController.isGoalInDirection(posX, posY, (int)direction.x, (int)direction.y))
                 {
                     verticalDirectionStore = 0;
                     horizontalDirectionStore = 0;
@@ -505,7 +505,7 @@ public class Movement : MonoBehaviour
                     // twoStarMoves.
                     moveCountLeft = levelController.twoStarMoves - 1 - moveCount;
 
-                    blockPos = levelController.nextBlockFromPos(posX_floor, posY_floor, horizontalDirection, verticalDirection);
+                    blockPos = levelController.nextBlockFromPos(posX, posY, horizontalDirection, verticalDirection);
 
                     moveStartPos = transform.position;
                     // Stops half a cell short of the blocking cell, at its face; e.g. a block at x
@@ -673,8 +673,8 @@ public class Movement : MonoBehaviour
 
                                 // Side of the barrel the ball hit, as a cell offset from the
                                 // barrel.
-                                int diffrenceX = (int)(Mathf.Round(moveEndPos2.x) - Mathf.Round(blockPos.x));
-                                int diffrenceY = (int)(Mathf.Round(moveEndPos2.y) - Mathf.Round(blockPos.y));
+                                int differenceX = (int)(Mathf.Round(moveEndPos2.x) - Mathf.Round(blockPos.x));
+                                int differenceY = (int)(Mathf.Round(moveEndPos2.y) - Mathf.Round(blockPos.y));
 
                                 // A barrel lying flat is pushed only when hit along its axis; at
                                 // 90 or 270 degrees only vertical hits count, at 0 or 180 only
@@ -684,16 +684,16 @@ public class Movement : MonoBehaviour
 
                                     if (Mathf.Round(barrel.transform.localEulerAngles.z) == 90f || Mathf.Round(barrel.transform.localEulerAngles.z) == 270f)
                                     {
-                                        if (diffrenceX == 0)
+                                        if (differenceX == 0)
                                         {
-                                            barrel.transform.GetComponent<basicMovement>().bounce(-diffrenceX, -diffrenceY);
+                                            barrel.transform.GetComponent<basicMovement>().bounce(-differenceX, -differenceY);
                                         }
                                     }
                                     else if (Mathf.Round(barrel.transform.localEulerAngles.z) == 0f || Mathf.Round(barrel.transform.localEulerAngles.z) == 180f)
                                     {
-                                        if (diffrenceY == 0)
+                                        if (differenceY == 0)
                                         {
-                                            barrel.transform.GetComponent<basicMovement>().bounce(-diffrenceX, -diffrenceY);
+                                            barrel.transform.GetComponent<basicMovement>().bounce(-differenceX, -differenceY);
                                         }
                                     }
 
@@ -702,7 +702,7 @@ public class Movement : MonoBehaviour
                                 // An upright barrel is turned rather than pushed.
                                 if (Mathf.Round(barrel.transform.localEulerAngles.x) == 90f)
                                 {
-                                    barrel.transform.GetComponent<basicMovement>().rotateBounce(-diffrenceX, -diffrenceY);
+                                    barrel.transform.GetComponent<basicMovement>().rotateBounce(-differenceX, -differenceY);
                                 }
                             }
 

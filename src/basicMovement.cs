@@ -187,10 +187,10 @@ public class basicMovement : MonoBehaviour
                     if (levelController.getObjectTypeAtPos((int)Mathf.Round(blockPos.x), (int)Mathf.Round(blockPos.y)) == Level.Tile.Barrel)
                     {
                         GameObject otherBarrel = levelController.getObjectAtPos((int)Mathf.Round(blockPos.x), (int)Mathf.Round(blockPos.y));
-                        // Midx and Midy point from the hit barrel back toward this one, so their
-                        // negation is the push direction.
-                        int Midx = (int)(Mathf.Round(moveEndPos2.x) - Mathf.Round(blockPos.x));
-                        int Midy = (int)(Mathf.Round(moveEndPos2.y) - Mathf.Round(blockPos.y));
+                        // differenceX and differenceY point from the hit barrel back toward this one,
+                        // so their negation is the push direction.
+                        int differenceX = (int)(Mathf.Round(moveEndPos2.x) - Mathf.Round(blockPos.x));
+                        int differenceY = (int)(Mathf.Round(moveEndPos2.y) - Mathf.Round(blockPos.y));
 
                         // An upright barrel lying along an axis is pushed only when hit along its
                         // length; one tipped at 90 on x is rolled over instead.
@@ -198,22 +198,22 @@ public class basicMovement : MonoBehaviour
                         {
                             if (Mathf.Round(otherBarrel.transform.localEulerAngles.z) == 90 || Mathf.Round(otherBarrel.transform.localEulerAngles.z) == 270)
                             {
-                                if (Midx == 0)
+                                if (differenceX == 0)
                                 {
-                                    otherBarrel.transform.GetComponent<basicMovement>().bounce(-Midx, -Midy);
+                                    otherBarrel.transform.GetComponent<basicMovement>().bounce(-differenceX, -differenceY);
                                 }
                             }
                             if (Mathf.Round(otherBarrel.transform.localEulerAngles.z) == 0 || Mathf.Round(otherBarrel.transform.localEulerAngles.z) == 180)
                             {
-                                if (Midy == 0)
+                                if (differenceY == 0)
                                 {
-                                    otherBarrel.transform.GetComponent<basicMovement>().bounce(-Midx, -Midy);
+                                    otherBarrel.transform.GetComponent<basicMovement>().bounce(-differenceX, -differenceY);
                                 }
                             }
                         }
                         else if (Mathf.Round(otherBarrel.transform.localEulerAngles.x) == 90)
                         {
-                            otherBarrel.transform.GetComponent<basicMovement>().rotateBounce(-Midx, -Midy);
+                            otherBarrel.transform.GetComponent<basicMovement>().rotateBounce(-differenceX, -differenceY);
                         }
                     }
                 }

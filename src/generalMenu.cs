@@ -332,9 +332,9 @@ public class generalMenu : MonoBehaviour {
 			float desired = 1f;
 			currentFadeTime += Time.deltaTime;
 			float curveAmount = fadeCurve.Evaluate(currentFadeTime);
-			float tempFadeFrames = Mathf.Lerp(currentFade,desired,curveAmount);
+			float lerpedValue = Mathf.Lerp(currentFade,desired,curveAmount);
 
-			fadeScreen.GetComponent<Image>().color = new Color(0,0,0,tempFadeFrames);
+			fadeScreen.GetComponent<Image>().color = new Color(0,0,0,lerpedValue);
 
 			// The fade ends only when the curve returns exactly 1, so fadeCurve must reach exactly
 			// 1, or the scene never loads. The fade restarts from black alpha 0 only if the fade
